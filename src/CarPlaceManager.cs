@@ -8,6 +8,7 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Advertisements;
 
 public class CarPlaceManager : MonoBehaviour
 {
@@ -286,6 +287,10 @@ public class CarPlaceManager : MonoBehaviour
 
     void ShowVideoAds()
     {
+        if (Advertisement.IsReady(zoneId))
+        {
+            Advertisement.Show(zoneId, new ShowOptions { resultCallback = result => OnVideoFinished(result == ShowResult.Finished) });
+        }
     }
 
     /// <summary>

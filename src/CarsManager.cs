@@ -91,7 +91,7 @@ public class CarsManager : MonoBehaviour {
 	/// Reloads colour code and wheel from PlayerPrefs; must run before SetCurrentSelectedCarStats,
 	/// which reads both.
 	/// </summary>
-	void SetCurrentValues ()
+	public void SetCurrentValues ()
 	{
 		sp.RefreshUpgrades ();
 		st.RefreshUpgrades ();
@@ -149,6 +149,7 @@ public class CarsManager : MonoBehaviour {
 				secondPanel.SetActive (true);
 				buyPanel.SetActive (false);
 				PlayerPrefs.SetInt ("currCar", selectedCar); //Set the current Car
+				RefreshTotalMoney ();
 			}
 		});
 		buyPanel.transform.GetChild (4).GetComponent<Button> ().onClick.AddListener (() => {
@@ -186,7 +187,7 @@ public class CarsManager : MonoBehaviour {
 
 	}
 
-	void SetCurrentSelectedCarStats ()
+	public void SetCurrentSelectedCarStats ()
 	{
 		Color paint;
 		// Any unknown code falls back to the orange paint.

@@ -39,6 +39,14 @@ public class ColorPick : MonoBehaviour {
 
     public void RefreshColor()
     {
+        RefreshBadge(transform, availableCarIds, price);
+    }
+
+    /// <summary>
+    /// Also refreshes the wheel swatches' badges.
+    /// </summary>
+    public static void RefreshBadge(Transform transform, int[] availableCarIds, int price)
+    {
         if (transform.Find("Blue/Text") != null)
         {
             // With list {2, -1, ...} the badge hides for currentCar 2 and shows the price for

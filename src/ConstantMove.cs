@@ -171,6 +171,10 @@ public class ConstantMove : MonoBehaviour
 	public void SetAccel(float val){
 		_accel = val;
 	}
+
+	public void SetBrake(bool val){
+		braked = val;
+	}
 	
 	IEnumerator MoveCo (Transform obj, Vector3 endPos, float time){
 		float elapsedTime = 0;

@@ -109,6 +109,9 @@ public class GameModeManager : MonoBehaviour
 	}
 
 	void ShowVideoAds () {
+		if (Advertisement.IsReady (zoneId)) {
+			Advertisement.Show (zoneId, new ShowOptions { resultCallback = result => OnVideoFinished (result == ShowResult.Finished) });
+		}
 	}
 
 	void ShowWinPanel (string text) {

@@ -122,6 +122,23 @@ public class MenuControl : MonoBehaviour
 		secondPanel.SetActive (true);
 	}
 
+	public void OnMusicToggle (bool on)
+	{
+		// 1 means switched off, as Awake reads it.
+		PlayerPrefs.SetInt ("musicPlaying", on ? 0 : 1);
+		if (on) {
+			music.Play ();
+		} else {
+			music.Pause ();
+		}
+	}
+
+	public void OnSoundToggle (bool on)
+	{
+		PlayerPrefs.SetInt ("soundPlaying", on ? 0 : 1);
+		AudioListener.pause = !on;
+	}
+
 	public void SetWay(int way){
 		PlayerPrefs.SetInt ("oneWay", way);
 	}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One upgrade row. The bonus it raises is saved per car as "Car&lt;selectedCar&gt;Bonus&lt;figure&gt;",
+/// where figure is Speed, Steer or Accel.
+/// </summary>
+public class Upgrade : MonoBehaviour {
+	public string figure = "Speed";
+	public int price = 100;
+	public int step = 15;
+	public Text bonusText;
+
+	string BonusKey () {
+		return "Car" + PlayerPrefs.GetInt ("selectedCar") + "Bonus" + figure;
+	}
+
+	public void RefreshUpgrades () {
+		bonusText.text = PlayerPrefs.GetInt (BonusKey ()).ToString ();
+	}
+
+	public void BuyUpgrade () {
+		if (price <= PlayerPrefs.GetInt ("totalMoney")) {
+			PlayerPrefs.SetInt ("totalMoney", PlayerPrefs.GetInt ("totalMoney") - price);
+			PlayerPrefs.SetInt (BonusKey (), PlayerPrefs.GetInt (BonusKey ()) + step);
+			RefreshUpgrades ();
+		}
+	}
+}

@@ -1,0 +1,51 @@
+// Stand-in for Unity's Renderer (materials, and visibility tested on its object's position against the
+// cameras' views), Material and Camera.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine {
+	public class Renderer : Component {
+		Material[] mats = new Material[0];
+		[NonSerialized] internal bool seen;
+
+		public Material[] sharedMaterials { get => (Material[])mats.Clone(); set => mats = (Material[])value.Clone(); }
+
+		public Material sharedMaterial {
+			get => mats.Length > 0 ? mats[0] : null;
+			set {
+				if (mats.Length == 0) mats = new Material[1];
+				mats[0] = value;
+			}
+		}
+
+		/// <summary>True while its object is active and its position is inside an active, enabled camera's view.</summary>
+		public bool isVisible => Seen(Camera.Live());
+		internal bool Seen(Camera[] cams) => go.live && cams.Any(c => c.Sees(transform.position));
+	}
+
+	public class Material : Object {
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+
+		public Material(string name) { this.name = name; }
+		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+		public void SetColor(string name, Color value) { colors[name] = value; }
+		public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : default;
+	}
+
+	public class Camera : Behaviour {
+		public float fieldOfView = 60, aspect = 16f / 9f, nearClipPlane = 0.3f, farClipPlane = 1000;
+		public Color backgroundColor;
+
+		/// <summary>The first active, enabled camera tagged "MainCamera"; null if none.</summary>
+		public static Camera main => Live().FirstOrDefault(c => c.tag == "MainCamera");
+
+		internal static Camera[] Live() => StandIn.all.Where(g => g.live).SelectMany(g => g.comps.OfType<Camera>()).Where(c => c.enabled).ToArray();
+
+		internal bool Sees(Vector3 point) {
+			var l = Quaternion.Inverse(transform.rotation) * (point - transform.position);
+			float tan = (float)Math.Tan(fieldOfView * Math.PI / 360);
+			return l.z >= nearClipPlane && l.z <= farClipPlane && Math.Abs(l.y) <= l.z * tan && Math.Abs(l.x) <= l.z * tan * aspect;
+		}
+	}
+}
