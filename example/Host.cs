@@ -125,7 +125,7 @@ public static class Host {
 	/// </summary>
 	static void Call (GameObject go, string target, string arg) {
 		string[] parts = target.Split ('.');
-		Component c = go.GetComponents<Component> ().First (x => x.GetType ().Name == parts [0]);
+		object c = parts [0] == "GameObject" ? go : go.GetComponents<Component> ().First (x => x.GetType ().Name == parts [0]);
 		MethodInfo m = c.GetType ().GetMethods ().First (x => x.Name == parts [1] && x.GetParameters ().Length == (arg == null ? 0 : 1));
 		m.Invoke (c, arg == null ? null : new[] { Convert.ChangeType (arg, m.GetParameters () [0].ParameterType, inv) });
 	}

@@ -133,13 +133,13 @@ public static class Scenes {
 
 		menu.firstPanel = Obj ("FirstPanel", canvas);
 		menu.firstPanel.AddComponent<CanvasGroup> ();
-		Label ("Text", Btn ("Next", menu.firstPanel.transform, menu.OnNextClick).transform, "", "Menu.Play");
-		Button garage = Btn ("Garage", menu.firstPanel.transform);
-		Label ("Text", garage.transform, "", "Menu.Garage");
-		LagFix lagFix = garage.gameObject.AddComponent<LagFix> ();
+		// Next's pointer down calls LagFix.firstClick, which gives the button its listeners.
+		Button next = Btn ("Next", menu.firstPanel.transform);
+		Label ("Text", next.transform, "", "Menu.Play");
+		LagFix lagFix = next.gameObject.AddComponent<LagFix> ();
 		lagFix.cont = menu;
 		lagFix.tween = tweens;
-		lagFix.but = garage;
+		lagFix.but = next;
 		Label ("Text", Btn ("Settings", menu.firstPanel.transform, () => menu.settingsPanel.SetActive (true)).transform, "", "Menu.Settings");
 		menu.likeButton = Btn ("Like", menu.firstPanel.transform, menu.LikePanel).gameObject;
 		Btn ("Rate", menu.firstPanel.transform, menu.RateApp);
@@ -220,7 +220,7 @@ public static class Scenes {
 			GameObject car = Obj ("AiCar" + i, road.cars, active: false);
 			car.tag = "AICar";
 			car.layer = LayerMask.NameToLayer ("AiCars");
-			car.AddComponent<Collider> ().size = new Vector3 (2f, 1.5f, 4f);
+			car.AddComponent<Collider> ().size = new Vector3 (2f, 3f, 4f);
 			AiControl ai = car.AddComponent<AiControl> ();
 			ai.man = road;
 			ai.backLights = new[] { Obj ("BackLightL", car.transform, -0.7f, 0.6f, -2f, false), Obj ("BackLightR", car.transform, 0.7f, 0.6f, -2f, false) };
