@@ -6,20 +6,14 @@ public class GameTests : Play {
 
 	static ConstantMove Race (int way) {
 		Start ("Menu");
-		PlayerPrefs.SetInt ("oneWay", way);
-		Do ("load Game", "wait 0.02");
+		Saved ("oneWay", way, "Game");
 		return Get<ConstantMove> ("Player");
 	}
 
 	[Fact]
 	public void RaceCountsDownDrivesAndPaysAtTheEnd () {
 		ConstantMove move = Race (0);
-		Assert.Equal ("3", Label ("Canvas/Countdown"));
-		Do ("wait 0.5");
-		Assert.Equal ("2", Label ("Canvas/Countdown"));
-		Do ("wait 0.5");
-		Assert.Equal ("1", Label ("Canvas/Countdown"));
-		Do ("wait 0.5");
+		CountsDown ("3", "2", "1");
 		Assert.Equal ("GO!", Label ("Canvas/Countdown"));
 		Assert.Equal (10f, move.speed.z);
 

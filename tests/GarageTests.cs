@@ -6,8 +6,7 @@ public class GarageTests : Play {
 
 	static void Garage (int money) {
 		Start ("Garage");
-		PlayerPrefs.SetInt ("totalMoney", money);
-		Do ("load Garage", "wait 0.02");
+		Saved ("totalMoney", money, "Garage");
 	}
 
 	static bool Interactable (string path) {

@@ -19,6 +19,14 @@ public abstract class Play {
 		return Capture (() => Host.Start (scene)) + Do (commands);
 	}
 
+	/// <summary>
+	/// Saves one value, then loads the scene and runs its first frame.
+	/// </summary>
+	protected static void Saved (string key, int value, string scene) {
+		PlayerPrefs.SetInt (key, value);
+		Do ("load " + scene, "wait 0.02");
+	}
+
 	protected static string Do (params string[] commands) {
 		return Capture (() => {
 			foreach (string command in commands) {
@@ -37,6 +45,16 @@ public abstract class Play {
 			Console.SetOut (console);
 		}
 		return output.ToString ();
+	}
+
+	/// <summary>
+	/// The countdown shows each text in turn, half a second apart.
+	/// </summary>
+	protected static void CountsDown (params string[] texts) {
+		foreach (string text in texts) {
+			Assert.Equal (text, Label ("Canvas/Countdown"));
+			Do ("wait 0.5");
+		}
 	}
 
 	protected static GameObject Find (string path) {
