@@ -27,7 +27,6 @@ namespace UnityEngine.Events {
 
 	public class UnityEvent : UnityEventBase {
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.RemoveAll(d => d.Equals(call)); }
 
 		/// <summary>Stand-in only (not Unity's): a listener wired in the scene, kept by RemoveAllListeners.</summary>
 		public void AddPersistentListener(UnityAction call) { persistent.Add(call); }
@@ -39,7 +38,6 @@ namespace UnityEngine.Events {
 
 	public class UnityEvent<T0> : UnityEventBase {
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls.RemoveAll(d => d.Equals(call)); }
 
 		/// <summary>Stand-in only (not Unity's): a listener wired in the scene, kept by RemoveAllListeners.</summary>
 		public void AddPersistentListener(UnityAction<T0> call) { persistent.Add(call); }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Object: names, Unity's "a destroyed object equals null", Instantiate (a deep copy
-// of a hierarchy with references into it remapped), Destroy, DontDestroyOnLoad and FindObjectOfType.
+// of a hierarchy with references into it remapped), Destroy and DontDestroyOnLoad.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,12 +40,6 @@ namespace UnityEngine {
 		public static void DontDestroyOnLoad(Object target) {
 			var g = target as GameObject ?? ((Component)target).gameObject;
 			g.transform.root.gameObject.kept = true;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object {
-			foreach (var g in StandIn.all)
-				if (g.live) foreach (var c in g.comps) if (c is T t) return t;
-			return null;
 		}
 
 		internal static void Kill(Object o) {

@@ -19,7 +19,6 @@ namespace UnityEngine {
 		public static bool HasKey(string key) => prefs.ContainsKey(key);
 		public static void DeleteKey(string key) { prefs.Remove(key); }
 		public static void DeleteAll() { prefs.Clear(); }
-		public static void Save() { }
 
 		/// <summary>Stand-in only (not Unity's): every saved key with its value, sorted by key, for the host's prefs command.</summary>
 		public static IEnumerable<(string key, object value)> Keys => prefs.OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => (p.Key, p.Value)).ToArray();

@@ -214,8 +214,7 @@ namespace UnityEngine {
 	}
 }
 
+// The scripts only import this namespace.
 namespace UnityEngine.SceneManagement {
-	public static class SceneManager {
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-	}
+	public static class SceneManager { }
 }

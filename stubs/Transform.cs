@@ -39,9 +39,7 @@ namespace UnityEngine {
 		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z));
 
 		public Vector3 localPosition { get => lp; set => lp = value; }
-		public Quaternion localRotation { get => lr; set => lr = value; }
 		public Vector3 localScale { get => ls; set => ls = value; }
-		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 
 		public Vector3 position {
 			get => p is null ? lp : p.position + p.rotation * Mul(p.Scale, lp);
@@ -85,7 +83,7 @@ namespace UnityEngine {
 		public void SetSiblingIndex(int index) {
 			if (p is null) return;
 			p.kids.Remove(this);
-			p.kids.Insert(Mathf.Clamp(index, 0, p.kids.Count), this);
+			p.kids.Insert(Math.Min(index, p.kids.Count), this);
 		}
 
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
