@@ -10,7 +10,8 @@ public class CarStats : MonoBehaviour {
 	public float acceleration = 12f;
 
 	void Awake () {
-		if (PlayerPrefs.HasKey ("Car" + transform.GetSiblingIndex () + "Price") && PlayerPrefs.GetInt ("Car" + transform.GetSiblingIndex () + "Price") == 0) {
+		// BuyCar saves the price of a bought car as 0.
+		if (PlayerPrefs.GetInt ("Car" + transform.GetSiblingIndex () + "Price", 1) == 0) {
 			locked = false;
 		}
 	}
