@@ -21,8 +21,9 @@ public class Upgrade : MonoBehaviour {
 
 	public void BuyUpgrade () {
 		if (price <= PlayerPrefs.GetInt ("totalMoney")) {
+			string key = BonusKey ();
 			PlayerPrefs.SetInt ("totalMoney", PlayerPrefs.GetInt ("totalMoney") - price);
-			PlayerPrefs.SetInt (BonusKey (), PlayerPrefs.GetInt (BonusKey ()) + step);
+			PlayerPrefs.SetInt (key, PlayerPrefs.GetInt (key) + step);
 			RefreshUpgrades ();
 		}
 	}

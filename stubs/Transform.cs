@@ -53,8 +53,6 @@ namespace UnityEngine {
 
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		/// <summary>Rotates in local space: rotation = rotation * Euler(eulers).</summary>
 		public void Rotate(Vector3 eulers) { lr = lr * Quaternion.Euler(eulers); }
