@@ -65,7 +65,7 @@ public static class Host {
 				Input.SetKey ((KeyCode)Enum.Parse (typeof (KeyCode), w [1], true));
 				break;
 			case "axis":
-				Input.SetAxis (w [1], float.Parse (w [2], inv));
+				Input.SetAxis (string.Join (" ", w.Skip (1).Take (w.Length - 2)), float.Parse (w [w.Length - 1], inv));
 				break;
 			case "collide":
 				Collide (Find (w [1]), Find (w [2]), float.Parse (w [3], inv));
@@ -177,7 +177,7 @@ public static class Host {
 
 	static string Format (object value) {
 		if (value is UnityEngine.Object o) {
-			return o == null ? "null" : o.name;
+			return o == null ? "null" : o is Material ? o.ToString () : o.name;
 		}
 		if (value is System.Collections.IEnumerable list && !(value is string)) {
 			return "[" + string.Join (", ", list.Cast<object> ().Select (Format)) + "]";

@@ -213,12 +213,12 @@ public static class Scenes {
 		float[] segments = { -20f, 100f, 80f, 60f, 40f, 20f, 0f };
 		for (int i = 0; i < segments.Length; i++) {
 			Transform segment = Obj ("Segment" + i, road.transform, 0f, 0f, segments [i]).transform;
-			Model ("Surface", Obj ("Mesh", Obj ("Model", segment).transform).transform, "Asphalt");
+			Model ("Surface", Obj ("Mesh", Obj ("Model", segment).transform).transform, "Asphalt").size = new Vector3 (12f, 0f, 20f);
 		}
 		road.cars = Obj ("AiCars", null).transform;
 		for (int i = 0; i < 8; i++) {
 			GameObject car = Obj ("AiCar" + i, road.cars, active: false);
-			car.tag = "AICar";
+			car.tag = "AiCars";
 			car.layer = LayerMask.NameToLayer ("AiCars");
 			car.AddComponent<Collider> ().size = new Vector3 (2f, 3f, 4f);
 			AiControl ai = car.AddComponent<AiControl> ();
@@ -239,15 +239,21 @@ public static class Scenes {
 		player.speed = new Vector3 (0f, 0f, 10f);
 		player.gameObject.AddComponent<VehicleControl> ();
 		player.gameObject.AddComponent<Collider> ().size = new Vector3 (2f, 1.5f, 4f);
-		Obj ("Body", player.transform);
+		Transform body = Obj ("Body", player.transform).transform;
+		Obj ("Model", body);
+		Obj ("Cabin", body, 0f, 1f, 0f);
 		Obj ("BodyEnd", player.transform, 0f, 0f, 0.5f);
-		road.cam1 = Add<Camera> ("Cam1", player.transform);
+		Transform camTarget = Obj ("CamTarget", player.transform).transform;
+		// Each camera follows the car by itself: OnCamClick makes the one it switches to a root.
+		road.cam1 = Add<Camera> ("Cam1", null);
 		road.cam1.tag = "MainCamera";
-		road.cam1.transform.localPosition = new Vector3 (0f, 3f, -7f);
+		road.cam1.transform.position = new Vector3 (1.8f, 3f, -7f);
 		road.cam1.transform.eulerAngles = new Vector3 (10f, 0f, 0f);
+		road.cam1.gameObject.AddComponent<CustomSmoothFollow> ().target = camTarget;
 		road.cam2 = Add<Camera> ("Cam2", road.cam1.transform, false);
 		road.cam2.transform.localPosition = new Vector3 (0f, 6f, 4f);
 		road.cam2.transform.eulerAngles = new Vector3 (40f, 0f, 0f);
+		road.cam2.gameObject.AddComponent<CustomSmoothFollow> ().target = camTarget;
 
 		player.speedText = Label ("Speed", canvas);
 		player.distanceText = Label ("Distance", canvas);
@@ -289,7 +295,7 @@ public static class Scenes {
 		}
 
 		Transform canvas = Obj ("Canvas", null).transform;
-		CarPlaceManager place = Add<CarPlaceManager> ("CarPlaceManager", null);
+		CarPlaceManager place = cylinder.gameObject.AddComponent<CarPlaceManager> ();
 		place.carManager = vehicles;
 		place.carPricePanel = Obj ("PricePanel", canvas);
 		Label ("Text", Obj ("Image", place.carPricePanel.transform).transform);
@@ -309,12 +315,14 @@ public static class Scenes {
 			pick.colorCode = colors [i];
 			pick.price = i < 3 ? 0 : 300;
 			pick.availableCarIds = new[] { 0, 1, 2, 3, 4 };
+			swatch.AddComponent<Button> ().onClick.AddPersistentListener (() => place.OnSwatchClick (swatch));
 		});
 		place.wheels = Page ("Wheels", canvas, place.OnTiresClick, "WheelBorder", 3, (swatch, i) => {
 			wheel tire = swatch.AddComponent<wheel> ();
 			tire.wheelId = i;
 			tire.price = 400 * i;
 			tire.availableCarIds = i == 0 ? new[] { 0, 1, 2, 3, 4 } : new[] { 0 };
+			swatch.AddComponent<Button> ().onClick.AddPersistentListener (() => place.OnSwatchClick (swatch));
 		});
 		place.upgrades = Page ("Upgrades", canvas, place.OnUpgradesClick, null, 0, null);
 		UpgradeRow ("Speed", place.upgrades);
@@ -470,7 +478,9 @@ public static class Scenes {
 	/// </summary>
 	static GameObject Piece (string name) {
 		GameObject piece = new GameObject (name);
-		Model ("Mesh", piece.transform, name).gameObject.AddComponent<PieceScript> ();
+		Renderer mesh = Model ("Mesh", piece.transform, name);
+		mesh.size = new Vector3 (24f, 0f, 12f);
+		mesh.gameObject.AddComponent<PieceScript> ();
 		if (name.StartsWith ("Sand")) {
 			foreach (string sides in new[] { "DownSides", "UpSides" }) {
 				Transform edges = Obj (sides, piece.transform).transform;

@@ -455,6 +455,48 @@ public class CarPlaceManager : MonoBehaviour
     }
 
     /// <summary>
+    /// A colour or wheel swatch's Button passes the swatch. One the current car lacks is bought first
+    /// when "totalMoney" covers its price; then it becomes the car's colour or wheel.
+    /// </summary>
+    public void OnSwatchClick(GameObject swatch)
+    {
+        ColorPick color = swatch.GetComponent<ColorPick>();
+        wheel tire = swatch.GetComponent<wheel>();
+        if (color != null && OwnSwatch(ref color.availableCarIds, color.price, "CarsForColor" + color.colorId))
+        {
+            carManager.vehicles[currentCar].Colors = color;
+            SetDefaultColors();
+        }
+        else if (tire != null && OwnSwatch(ref tire.availableCarIds, tire.price, "CarsForWheel" + tire.wheelId))
+        {
+            carManager.vehicles[currentCar].Wheels = tire;
+            SetDefaultWheels();
+        }
+    }
+
+    /// <summary>
+    /// True when the current car has the swatch or has just bought it; a buy adds the car to its list,
+    /// saved under key.
+    /// </summary>
+    bool OwnSwatch(ref int[] carIds, int price, string key)
+    {
+        if (System.Array.IndexOf(carIds, currentCar) != -1)
+        {
+            return true;
+        }
+        if (price > PlayerPrefs.GetInt("totalMoney"))
+        {
+            return false;
+        }
+        PlayerPrefs.SetInt("totalMoney", PlayerPrefs.GetInt("totalMoney") - price);
+        System.Array.Resize(ref carIds, carIds.Length + 1);
+        carIds[carIds.Length - 1] = currentCar;
+        PlayerPrefsX.SetIntArray(key, carIds);
+        RefreshTotalMoney();
+        return true;
+    }
+
+    /// <summary>
     /// Each Open*Page method shows one page, disables its own tab button and enables the others.
     /// The colour tab is only re-enabled for untextured cars.
     /// </summary>

@@ -155,6 +155,7 @@ public class CarsManager : MonoBehaviour {
 		buyPanel.transform.GetChild (4).GetComponent<Button> ().onClick.AddListener (() => {
 			// Back returns to the saved owned car, not the neighbour in the list.
 			ResetToCar (PlayerPrefs.GetInt ("currCar")); //Go back to last car that player had
+			PlayerPrefs.SetInt ("selectedCar", selectedCar);
 			SetCurrentValues ();
 			SetCurrentSelectedCarStats ();
 		});

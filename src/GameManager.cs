@@ -117,6 +117,7 @@ public class GameManager : MonoBehaviour
 			}
 			cars.GetChild(0).position = lines[lineNumber].transform.position + new Vector3(0f, 0f, Random.Range(-4, 4));
 			cars.GetChild(0).GetComponent<AiControl>().speed = new Vector3(0f, 0f, Random.Range(12f, 20f));
+			cars.GetChild(0).GetComponent<AiControl>().missed = false;
 			cars.GetChild(0).SetAsLastSibling();
 			lines.RemoveAt(lineNumber);
 		}
@@ -157,6 +158,7 @@ public class GameManager : MonoBehaviour
 		if (level == 99){
 			level = Application.loadedLevel;
 		}
+		Time.timeScale = 1f;
 		Application.LoadLevel (level);
 	}
 }

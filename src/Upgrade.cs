@@ -11,6 +11,10 @@ public class Upgrade : MonoBehaviour {
 	public int step = 15;
 	public Text bonusText;
 
+	void Start () {
+		RefreshUpgrades ();
+	}
+
 	string BonusKey () {
 		return "Car" + PlayerPrefs.GetInt ("selectedCar") + "Bonus" + figure;
 	}

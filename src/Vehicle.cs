@@ -34,9 +34,11 @@ public class Vehicle {
 	}
 
 	/// <summary>
-	/// Each wheel has one child per wheel style; only the chosen style stays active.
+	/// Each wheel has one child per wheel style; only the chosen style stays active. The style is saved
+	/// per car for VehicleManager.
 	/// </summary>
 	public void SetCarWheel (wheel tire) {
+		PlayerPrefs.SetInt ("Car" + PlayerPrefs.GetInt ("currentCar") + "Wheel", tire.wheelId);
 		foreach (Transform carWheel in carWheels) {
 			for (int i = 0; i < carWheel.childCount; i++) {
 				carWheel.GetChild (i).gameObject.SetActive (i == tire.wheelId);

@@ -8,6 +8,14 @@ public class wheel : MonoBehaviour {
 	public int price;
 	public int[] availableCarIds;
 
+	void Start () {
+		// CarPlaceManager saves the list once a car buys this wheel.
+		if (PlayerPrefs.HasKey ("CarsForWheel" + wheelId)) {
+			availableCarIds = PlayerPrefsX.GetIntArray ("CarsForWheel" + wheelId);
+		}
+		RefresWheel ();
+	}
+
 	public void RefresWheel () {
 		ColorPick.RefreshBadge (transform, availableCarIds, price);
 	}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Renderer (materials, and visibility tested on its object's position against the
+// Stand-in for Unity's Renderer (materials, and visibility tested on a box round its object against the
 // cameras' views), Material and Camera.
 using System;
 using System.Collections.Generic;
@@ -8,6 +8,9 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		Material[] mats = new Material[0];
 		[NonSerialized] internal bool seen;
+
+		/// <summary>The stand-in's own (Unity takes the mesh's bounds): an axis-aligned box of this size centred on its object.</summary>
+		public Vector3 size { get; set; } = Vector3.one;
 
 		public Material[] sharedMaterials { get => (Material[])mats.Clone(); set => mats = (Material[])value.Clone(); }
 
@@ -19,9 +22,22 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>True while its object is active and its position is inside an active, enabled camera's view.</summary>
+		/// <summary>
+		/// True while its object is active and a corner, an edge's or a face's midpoint or the centre of its box is
+		/// inside an active, enabled camera's view.
+		/// </summary>
 		public bool isVisible => Seen(Camera.Live());
-		internal bool Seen(Camera[] cams) => go.live && cams.Any(c => c.Sees(transform.position));
+
+		internal bool Seen(Camera[] cams) {
+			if (!go.live) return false;
+			for (int x = -1; x <= 1; x++)
+				for (int y = -1; y <= 1; y++)
+					for (int z = -1; z <= 1; z++) {
+						var point = transform.position + new Vector3(x * size.x, y * size.y, z * size.z) / 2;
+						if (cams.Any(c => c.Sees(point))) return true;
+					}
+			return false;
+		}
 	}
 
 	public class Material : Object {
@@ -31,6 +47,9 @@ namespace UnityEngine {
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public void SetColor(string name, Color value) { colors[name] = value; }
 		public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : default;
+
+		/// <summary>The stand-in's own, for the host: its name and each colour set on it.</summary>
+		public override string ToString() => name + " {" + string.Join(", ", colors.Select(c => c.Key + " " + c.Value)) + "}";
 	}
 
 	public class Camera : Behaviour {

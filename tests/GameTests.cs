@@ -74,14 +74,28 @@ public class GameTests : Play {
 		Do ("trigger Player AiCars/AiCar1", "trigger Player AiCars/AiCar1");
 		Assert.Equal (1, Get<VehicleControl> ("Player").nearCount);
 		Assert.True (front.missed);
+
+		// Two AI cars that crash leave the road.
+		Do ("collide AiCars/AiCar0 AiCars/AiCar1 5");
+		Assert.False (Active ("AiCars/AiCar0") || Active ("AiCars/AiCar1"));
+	}
+
+	[Fact]
+	public void APlacedAgainCarGivesAnotherNearMiss () {
+		Race (0);
+		Do ("call AiCars/AiCar0 GameObject.SetActive true", "trigger Player AiCars/AiCar0", "call Player ConstantMove.SetAccel 1", "wait 10");
+		Do ("trigger Player AiCars/AiCar0");
+		Assert.Equal (2, Get<VehicleControl> ("Player").nearCount);
 	}
 
 	[Fact]
 	public void PauseRestartCameraAndEscape () {
 		Race (0);
-		Do ("click Canvas/Camera");
+		Do ("click Canvas/Camera", "wait 3");
 		Assert.True (Active ("Cam2"));
 		Assert.False (Active ("Cam2/Cam1"));
+		// The swapped camera follows the car, a little behind it.
+		Assert.InRange (Find ("Player").transform.position.z - Find ("Cam2").transform.position.z, 0f, 5f);
 		Do ("click Canvas/Camera");
 		Assert.True (Active ("Cam1"));
 		Assert.False (Active ("Cam1/Cam2"));
@@ -96,6 +110,8 @@ public class GameTests : Play {
 		Assert.Equal (1, Application.loadedLevel);
 		Assert.True (player == null);
 		Assert.NotNull (Find ("Player"));
+		Do ("wait 0.02");
+		CountsDown ("3", "2", "1");
 
 		Do ("key Escape", "wait 0.02");
 		Assert.Equal ("Menu", Application.loadedLevelName);

@@ -39,6 +39,8 @@ public class GarageTests : Play {
 		Do ("click Canvas/Right", "click Canvas/Right", "wait 0.02");
 		Assert.False (Interactable ("Canvas/Right"));
 		Assert.Equal ("3000", Label ("Canvas/PricePanel/Image/Text"));
+		// The stand spins.
+		Assert.True (Find ("Cylinder").transform.eulerAngles.z > 0f);
 	}
 
 	[Fact]
@@ -113,6 +115,41 @@ public class GarageTests : Play {
 		Do ("click Canvas/UpgradesTab/UpgradesPage/Upgrades/Steer/Buy", "click Canvas/UpgradesTab/UpgradesPage/Upgrades/Steer/Buy");
 		Assert.Equal (15, PlayerPrefs.GetInt ("Car1BonusSteer"));
 		Assert.Equal (50, PlayerPrefs.GetInt ("totalMoney"));
+	}
+
+	[Fact]
+	public void ColourTapsPaintTheCarBuyWithEnoughMoneyAndStayForTheNextVisit () {
+		Garage (300);
+		Material paint = Get<Renderer> ("Cylinder/Car0/Body").sharedMaterials [0];
+		Do ("click Canvas/ColorsTab/ColorsPage/Colors/Colors1");
+		Assert.Equal ((Color)new Color32 (20, 37, 99, 255), paint.GetColor ("_DiffuseColor"));
+		Do ("click Canvas/ColorsTab/ColorsPage/Colors/Colors4");
+		Assert.Equal (Color.white, paint.GetColor ("_DiffuseColor"));
+		Assert.Equal ("0", Label ("Canvas/TotalMoney"));
+		Assert.Equal (new[] { 0 }, PlayerPrefsX.GetIntArray ("CarsForColor4"));
+		Assert.False (Active ("Canvas/ColorsTab/ColorsPage/Colors/Colors4/Blue"));
+		Do ("click Canvas/ColorsTab/ColorsPage/Colors/Colors5");
+		Assert.Equal (Color.white, PlayerPrefsX.GetColor ("Car0ColorCode"));
+
+		Do ("load Garage", "wait 0.02");
+		Assert.Equal (Color.white, PlayerPrefsX.GetColor ("Car0ColorCode"));
+		Assert.NotNull (Find ("Canvas/ColorsTab/ColorsPage/Colors/Colors4/Border"));
+		Assert.False (Active ("Canvas/ColorsTab/ColorsPage/Colors/Colors4/Blue"));
+	}
+
+	[Fact]
+	public void WheelTapBuysForATexturedCarAndStaysForTheNextVisit () {
+		Garage (400);
+		Do ("click Canvas/Right", "click Canvas/WheelsTab", "click Canvas/WheelsTab/WheelsPage/Wheels/Wheels1");
+		Assert.Equal (0, PlayerPrefs.GetInt ("totalMoney"));
+		Assert.True (Active ("Cylinder/Car1/Wheel0/Style1"));
+
+		// The garage opens on the textured car with its upgrade figures and the bought wheel.
+		Do ("load Garage", "wait 0.02");
+		Assert.Equal ("0", Label ("Canvas/UpgradesTab/UpgradesPage/Upgrades/Speed/Value"));
+		Do ("click Canvas/WheelsTab", "wait 0.02");
+		Assert.True (Active ("Cylinder/Car1/Wheel0/Style1"));
+		Assert.False (Active ("Canvas/WheelsTab/WheelsPage/Wheels/Wheels1/Blue"));
 	}
 
 	[Fact]

@@ -52,6 +52,16 @@ public class MainSceneTests : Play {
 	}
 
 	[Fact]
+	public void GroundUnderTheCarStaysAndTheTopCameraRecyclesOnlyWhatItLeaves () {
+		Drive ("OneWay", "Ground2");
+		Do ("wait 2.5");
+		Assert.InRange (Find ("Player").transform.position.x, 18f, 24f);
+		Assert.NotNull (Find ("GroundWater(Clone)/Water2"));
+		Do ("click Canvas/Camera", "wait 1");
+		Assert.InRange (Get<PieceSpawner> ("PieceSpawner").firstTownCount, 1, 4);
+	}
+
+	[Fact]
 	public void CarTakesItsColourSpeedsUpBrakesSteersAndLeans () {
 		// The second garage saves the car's colour.
 		CarControlScript car = Drive ("OneWay", "Ground1", "Garage");

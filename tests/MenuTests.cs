@@ -73,6 +73,7 @@ public class MenuTests : Play {
 		Assert.Equal (500, PlayerPrefs.GetInt ("totalMoney"));
 		Do ("click Canvas/BuyPanel/Back");
 		Assert.True (Active ("Cars/Car2"));
+		Assert.Equal (2, PlayerPrefs.GetInt ("selectedCar"));
 		Assert.False (Active ("Cars/Car3"));
 		Assert.False (Active ("Canvas/BuyPanel"));
 
