@@ -30,10 +30,11 @@ namespace UnityEngine {
 
 		internal bool Seen(Camera[] cams) {
 			if (!go.live) return false;
+			var centre = transform.position;
 			for (int x = -1; x <= 1; x++)
 				for (int y = -1; y <= 1; y++)
 					for (int z = -1; z <= 1; z++) {
-						var point = transform.position + new Vector3(x * size.x, y * size.y, z * size.z) / 2;
+						var point = centre + new Vector3(x * size.x, y * size.y, z * size.z) / 2;
 						if (cams.Any(c => c.Sees(point))) return true;
 					}
 			return false;
