@@ -225,7 +225,7 @@ public class CarPlaceManager : MonoBehaviour
 
     /// <summary>
     /// Replaces the price panel with the confirm dialog. Yes and No listeners are added on each
-    /// call, while CancelBuy and PromptToAdClick clear only the Yes button's listeners.
+    /// call; No is cleared first, while CancelBuy and PromptToAdClick clear the Yes button's.
     /// </summary>
     void PromptToBuyCar(string text)
     {
@@ -233,6 +233,7 @@ public class CarPlaceManager : MonoBehaviour
         buyPanel.SetActive(true);
         buyPanel.transform.Find("Image/Text").GetComponent<Text>().text = text;
         buyPanel.transform.Find("YesBtn").GetComponent<Button>().onClick.AddListener(() => { BuyCar(); });
+        buyPanel.transform.Find("NoBtn").GetComponent<Button>().onClick.RemoveAllListeners();
         buyPanel.transform.Find("NoBtn").GetComponent<Button>().onClick.AddListener(() => { CancelBuy(); });
     }
 
@@ -320,6 +321,7 @@ public class CarPlaceManager : MonoBehaviour
     {
         winPanel.transform.Find("Image/Text").GetComponent<Text>().text = text;
         winPanel.SetActive(true);
+        winPanel.transform.Find("YesBtn").GetComponent<Button>().onClick.RemoveAllListeners();
         winPanel.transform.Find("YesBtn").GetComponent<Button>().onClick.AddListener(() => { ActivatePricePanel(); });
     }
 

@@ -66,7 +66,7 @@ public class GameModeManager : MonoBehaviour
 		GameObject.Find ("PanelGameMode").GetComponent<Animation> ().Play ("GameModeOut");
 	}
 	public void OnFirstClick () {
-		// SpawnMode picks the ground in GameModeSpawner, where 3 uses the same ground as 0.
+		// SpawnMode picks the ground in GameModeSpawner, where 1 uses the same ground as 0.
 		PlayerPrefs.SetInt("SpawnMode", 0);
 		// Needs a live object named NextLevel. Its CurrentLevel carries the target scene and
 		// background colour into LoadingScene.
@@ -100,8 +100,9 @@ public class GameModeManager : MonoBehaviour
 	}
 
 	void PromptToAdClick (string text) {
-		// YesBtn is cleared before binding so one tap runs only the current handler.
+		// YesBtn and NoBtn are cleared before binding so one tap runs only the current handler.
 		buyPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.RemoveAllListeners ();
+		buyPanel.transform.Find ("NoBtn").GetComponent<Button> ().onClick.RemoveAllListeners ();
 		buyPanel.transform.Find ("Image/Text").GetComponent<Text> ().text = text;
 		buyPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.AddListener (delegate() {ShowVideoAds();});
 		buyPanel.transform.Find ("NoBtn").GetComponent<Button> ().onClick.AddListener (delegate() {CancelBuy();});
@@ -117,6 +118,7 @@ public class GameModeManager : MonoBehaviour
 	void ShowWinPanel (string text) {
 		winPanel.transform.Find ("Image/Text").GetComponent<Text> ().text = text;
 		winPanel.SetActive (true);
+		winPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.RemoveAllListeners ();
 		winPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.AddListener(delegate {winPanel.SetActive(false);});
 	}
 

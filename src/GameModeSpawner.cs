@@ -22,13 +22,13 @@ public class GameModeSpawner : MonoBehaviour
 			SpawnVehicles(groundRandom);
 			break;
 		case 1:
-			SpawnVehicles(groundWater);
+			SpawnVehicles(groundRandom);
 			break;
 		case 2:
-			SpawnVehicles(groundSand);
+			SpawnVehicles(groundWater);
 			break;
 		case 3:
-			SpawnVehicles(groundRandom);
+			SpawnVehicles(groundSand);
 			break;
 		}
 	}

@@ -60,6 +60,7 @@ public class LikeManager : MonoBehaviour
 	void ShowWinPanel (string text) {
 		winPanel.transform.Find ("Image/Text").GetComponent<Text> ().text = text;
 		winPanel.SetActive (true);
+		winPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.RemoveAllListeners ();
 		winPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.AddListener(delegate {winPanel.SetActive(false);});
 	}
 }

@@ -18,6 +18,10 @@ public class LocalizeText : MonoBehaviour {
 	void ChangeText (LanguageManager languageManager) {
 		GetComponent<Text>().text = languageManager.GetTextValue(key);
 	}
+
+	void OnDestroy () {
+		LanguageManager.Instance.OnChangeLanguage -= ChangeText;
+	}
 	
 	void Update () {
 		

@@ -93,7 +93,7 @@ public class MenuControl : MonoBehaviour
 	}
 
 	void Update () {
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			if (settingsPanel.activeInHierarchy) {
 				settingsPanel.SetActive(false);
 			} else if (buyPanel.activeInHierarchy) {

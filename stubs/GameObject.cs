@@ -1,5 +1,6 @@
 // Stand-in for Unity's GameObject, Component and Behaviour: objects of the scene tree, their components,
-// lookup by name and tag, activation (running Awake and OnEnable as Unity does) and SendMessage.
+// lookup by name and tag, activation (running Awake and OnEnable as Unity does), SendMessage, and
+// MissingReferenceException for a destroyed component's GetComponent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -101,9 +102,13 @@ namespace UnityEngine {
 		public Transform transform => go.transform;
 		public override string name { get => go.name; set => go.name = value; }
 		public string tag { get => go.tag; set => go.tag = value; }
-		public T GetComponent<T>() => go.GetComponent<T>();
+		public T GetComponent<T>() => destroyed ? throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.") : go.GetComponent<T>();
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
+	}
+
+	public class MissingReferenceException : Exception {
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public class Behaviour : Component {

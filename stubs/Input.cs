@@ -12,6 +12,7 @@ namespace UnityEngine {
 	public static class Input {
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static KeyCode held;
+		static int downFrame;
 
 		/// <summary>The device's tilt. The setter is the stand-in's own: the host tilts the device with it.</summary>
 		public static Vector3 acceleration { get; set; }
@@ -20,11 +21,14 @@ namespace UnityEngine {
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
 		public static bool GetKey(KeyCode key) => key != KeyCode.None && key == held;
 
+		/// <summary>True only in the first frame after the host set the key.</summary>
+		public static bool GetKeyDown(KeyCode key) => GetKey(key) && StandIn.frameCount == downFrame;
+
 		/// <summary>Stand-in only (not Unity's): sets the value GetAxis returns.</summary>
 		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
 		/// <summary>Stand-in only (not Unity's): holds one key down until another is set; KeyCode.None releases it.</summary>
-		public static void SetKey(KeyCode key) { held = key; }
+		public static void SetKey(KeyCode key) { held = key; downFrame = StandIn.frameCount + 1; }
 
 		internal static void Reset() {
 			axes.Clear();

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Object: names, Unity's "a destroyed object equals null", Instantiate (a deep copy
-// of a hierarchy with references into it remapped), Destroy and DontDestroyOnLoad.
+// of a hierarchy with references into it remapped), Destroy (with OnDestroy) and DontDestroyOnLoad.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,11 +42,12 @@ namespace UnityEngine {
 			g.transform.root.gameObject.kept = true;
 		}
 
-		internal static void Kill(Object o) {
+		/// <summary>Destroys at once; an object's awoken scripts get OnDestroy unless quiet (a test's reset).</summary>
+		internal static void Kill(Object o, bool quiet = false) {
 			if (o.destroyed || o is Transform) return;
 			if (o is GameObject g) {
 				g.transform.p?.kids.Remove(g.transform);
-				Mark(g);
+				Mark(g, quiet);
 				StandIn.all.RemoveAll(x => x.destroyed);
 			} else if (o is Component c) {
 				c.go.comps.Remove(c);
@@ -54,10 +55,13 @@ namespace UnityEngine {
 			} else o.destroyed = true;
 		}
 
-		static void Mark(GameObject g) {
+		static void Mark(GameObject g, bool quiet) {
 			g.destroyed = true;
-			foreach (var c in g.comps) c.destroyed = true;
-			foreach (var k in g.transform.kids) Mark(k.go);
+			foreach (var c in g.comps) {
+				if (!quiet && c is MonoBehaviour b && b.awoken) b.Send("OnDestroy");
+				c.destroyed = true;
+			}
+			foreach (var k in g.transform.kids) Mark(k.go, quiet);
 		}
 
 		// Copies the hierarchy of the original (or of its component's object), then every component's

@@ -165,7 +165,7 @@ namespace UnityEngine {
 
 		/// <summary>For tests: destroys everything (kept objects and prefabs too) and clears all the engine's state.</summary>
 		public static void Reset() {
-			foreach (var g in all.ToArray()) Object.Kill(g);
+			foreach (var g in all.ToArray()) Object.Kill(g, true);
 			all.Clear();
 			scenes.Clear();
 			routines.Clear();

@@ -56,7 +56,7 @@ public class MainSceneTests : Play {
 		Drive ("OneWay", "Ground2");
 		Do ("wait 2.5");
 		Assert.InRange (Find ("Player").transform.position.x, 18f, 24f);
-		Assert.NotNull (Find ("GroundWater(Clone)/Water2"));
+		Assert.NotNull (Find ("GroundRandom(Clone)/Town2"));
 		Do ("click Canvas/Camera", "wait 1");
 		Assert.InRange (Get<PieceSpawner> ("PieceSpawner").firstTownCount, 1, 4);
 	}

@@ -121,13 +121,14 @@ public class MenuTests : Play {
 	public void EscapeClosesSettingsThenBuyPanelThenQuits () {
 		Start ("Menu", "click Canvas/FirstPanel/Settings", "click Canvas/GarageBar/Right", "click Canvas/GarageBar/Right");
 		Assert.True (Active ("Canvas/BuyPanel"));
-		string output = Do ("key Escape", "wait 0.02");
+		// A held key acts once.
+		string output = Do ("key Escape", "wait 0.05");
 		Assert.False (Active ("Canvas/SettingsPanel"));
 		Assert.True (Active ("Canvas/BuyPanel"));
 		Assert.DoesNotContain ("Quit", output);
-		Do ("wait 0.02");
+		Do ("key none", "wait 0.02", "key Escape", "wait 0.02");
 		Assert.False (Active ("Canvas/BuyPanel"));
-		Assert.Contains ("Quit", Do ("wait 0.02"));
+		Assert.Contains ("Quit", Do ("key none", "wait 0.02", "key Escape", "wait 0.02"));
 	}
 
 	[Fact]
@@ -146,5 +147,8 @@ public class MenuTests : Play {
 		Assert.Equal ("PLAY", Label ("Canvas/FirstPanel/Next/Text"));
 		Do ("call LanguageManager LanguageManager.ChangeLanguage xx");
 		Assert.Equal ("PLAY", Label ("Canvas/FirstPanel/Next/Text"));
+		// The reloaded menu changes back; the unloaded labels are no longer called.
+		Assert.DoesNotContain ("Exception", Do ("load Menu", "wait 0.02"));
+		Assert.Equal ("OYNA", Label ("Canvas/FirstPanel/Next/Text"));
 	}
 }

@@ -26,7 +26,7 @@ public class ModeTests : Play {
 		Do ("wait 0.02");
 		Assert.Equal ("MainScene", Application.loadedLevelName);
 		Assert.Equal (new Color (0.2f, 0.5f, 0.8f), Get<Image> ("Canvas/Fade").color);
-		Assert.NotNull (Find ("GroundSand(Clone)"));
+		Assert.NotNull (Find ("GroundWater(Clone)"));
 	}
 
 	[Fact]
