@@ -57,10 +57,10 @@ public class CarControlScript : MonoBehaviour {
 		}
 
 		// A stored bonus of 30 adds 2 to the speed.
-		maxSpeed = defaultMaxSpeed + (float)PlayerPrefs.GetInt ("Car" + player + "BonusSpeed") / 15f;
-		turnTorque = (float)PlayerPrefs.GetInt ("Car" + player + "BonusSteer") / 15f;
+		maxSpeed = defaultMaxSpeed + PlayerPrefs.GetInt ("Car" + player + "BonusSpeed") / 15f;
+		turnTorque = PlayerPrefs.GetInt ("Car" + player + "BonusSteer") / 15f;
 		torque = defaultTorque;
-		brakeS = torque+(float)PlayerPrefs.GetInt ("Car" + player + "BonusSpeed") / 15f;
+		brakeS = torque+PlayerPrefs.GetInt ("Car" + player + "BonusSpeed") / 15f;
 		gas=GameObject.Find("Gas").GetComponent<GasScript>();
 		brake=GameObject.Find("Brake").GetComponent<ReverseScript>();
 		tempTorque = torque + 3;

@@ -57,7 +57,7 @@ public class PieceSpawner : MonoBehaviour
             destroyedOne.transform.parent = null;
             Destroy(destroyedOne, 2);
             // The new piece goes 24 units along x past the current last child, on the same row.
-            GameObject go = Instantiate(townPieces[UnityEngine.Random.Range(0, townPieces.Length)], new Vector3(grounds.transform.GetChild(grounds.transform.childCount - 1).transform.position.x + 24, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+            GameObject go = Instantiate(townPieces[UnityEngine.Random.Range(0, townPieces.Length)], new Vector3(grounds.transform.GetChild(grounds.transform.childCount - 1).transform.position.x + 24, 0, 0), Quaternion.Euler(0, 0, 0));
             go.transform.parent = grounds.transform;
         }
     }
@@ -72,7 +72,7 @@ public class PieceSpawner : MonoBehaviour
             destroyedOne = grounds.transform.GetChild(0).gameObject;
             destroyedOne.transform.parent = null;
             Destroy(destroyedOne, 2);
-            GameObject go = Instantiate(waterPieces[UnityEngine.Random.Range(0, waterPieces.Length)], new Vector3(grounds.transform.GetChild(grounds.transform.childCount - 1).transform.position.x + 24, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+            GameObject go = Instantiate(waterPieces[UnityEngine.Random.Range(0, waterPieces.Length)], new Vector3(grounds.transform.GetChild(grounds.transform.childCount - 1).transform.position.x + 24, 0, 0), Quaternion.Euler(0, 0, 0));
             go.transform.parent = grounds.transform;
         }
     }
@@ -86,7 +86,7 @@ public class PieceSpawner : MonoBehaviour
             destroyedOne = grounds.transform.GetChild(0).gameObject;
             destroyedOne.transform.parent = null;
             Destroy(destroyedOne, 2);
-            GameObject go = Instantiate(sandPieces[UnityEngine.Random.Range(0, sandPieces.Length)], new Vector3(grounds.transform.GetChild(grounds.transform.childCount - 1).transform.position.x + 24, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+            GameObject go = Instantiate(sandPieces[UnityEngine.Random.Range(0, sandPieces.Length)], new Vector3(grounds.transform.GetChild(grounds.transform.childCount - 1).transform.position.x + 24, 0, 0), Quaternion.Euler(0, 0, 0));
             go.transform.parent = grounds.transform;
 
             // The counter is already decremented, so this matches only the first piece of a run: a

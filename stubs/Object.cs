@@ -22,8 +22,6 @@ namespace UnityEngine {
 		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
-		public static Object Instantiate(Object original) => Clone(original, null, default);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, default);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
