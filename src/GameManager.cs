@@ -19,7 +19,7 @@ public class GameManager : MonoBehaviour
 	private bool stepping = false;
 
 
-	int speedX = 1;
+	int stepCount = 1;
 
 	bool corunning = false;
 
@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour
 			transform.GetChild(transform.childCount -1).SetSiblingIndex(1);
 
 			if (playerMov.started){
-				speedX += 1;
+				stepCount += 1;
 				SpawnCars(way);
 			}
 	}
@@ -84,9 +84,9 @@ public class GameManager : MonoBehaviour
 		
 		// Odd steps, or speed under 30, spawn at most one car, and only if speed is at least 30.
 		// Even steps at speed 30 or more spawn 0 to 3 cars.
-		if (speedX % 2 == 1 || playerMov.speed.z < 30f){
+		if (stepCount % 2 == 1 || playerMov.speed.z < 30f){
 			val = 0;
-			if (speedX % 2 == 1 && (playerMov.speed.z >= 30f)){
+			if (stepCount % 2 == 1 && (playerMov.speed.z >= 30f)){
 				val = Random.Range(0, 2);
 			}else {
 				val = 0;
